@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class StartAppBackPlugin : MonoBehaviour
+{
+	void Start ()
+	{
+		StartApp.StartAppWrapper.loadAd();
+	}
+
+	void Update () {
+		if (Input.GetKeyUp (KeyCode.Escape) && !StartApp.StartAppWrapper.onBackPressed(this.gameObject.name))
+		{
+			exit();
+		}
+	}
+	
+	void exit()  {
+		Application.Quit ();
+	}
+}
