@@ -267,8 +267,6 @@ public class TG_CharacterController : MonoBehaviour {
 					if(Input.GetTouch(i).position.x<=Screen.width*0.5f){
 						if(grounded||jumpCounter<jumpMaxNum){
 							Jump();
-							TG_Statistic.instance.jumpTimes++;
-							jumpCounter++;
 						}
 					}
 					else{
@@ -282,8 +280,6 @@ public class TG_CharacterController : MonoBehaviour {
 	public void JumpUI(){
 		if(grounded||jumpCounter<jumpMaxNum){
 			Jump();
-			jumpCounter++;
-			TG_Statistic.instance.jumpTimes++;
 		}
 	}
 

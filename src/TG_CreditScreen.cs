@@ -34,6 +34,12 @@ public class TG_CreditScreen : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        
+        RectTransform rectTransform = objectScroll.GetComponent<RectTransform>();
+        Vector3 pos = rectTransform.localPosition;
+        if (pos.y < endY)
+        {
+            pos.y = Mathf.Min(pos.y + speed * Time.deltaTime, endY);
+            rectTransform.localPosition = pos;
+        }
     }
 }

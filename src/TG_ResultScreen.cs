@@ -400,7 +400,7 @@ public class TG_ResultScreen : MonoBehaviour
 
 	void EndOfAnimatingCoin()
 	{
-		coinsEarned.text = string.Empty + coinCurrent;
+		coinsEarned.text = string.Empty + TG_Statistic.instance.coinCurrent;
 
 		// start animating
 		StartAnimatingSlider ();

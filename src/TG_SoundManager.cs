@@ -37,6 +37,12 @@ public class TG_SoundManager : MonoBehaviour {
         playMusic();
     }
 
+    // Music and the motor loop keep playing muted, so they are heard again when sound is back on.
+    void Update()
+    {
+        musicSource.mute = sfxSource2.mute = !TG_GameManager.instance.soundOn;
+    }
+
     public void playMusic()
     {
         playRandomSound(musics, musicSource);
@@ -49,6 +55,7 @@ public class TG_SoundManager : MonoBehaviour {
     /// <param name="source"></param>
     public void playSound(AudioClip audio, AudioSource source)
     {                
+        if (source == sfxSource && !TG_GameManager.instance.soundOn) return;
         source.clip = audio;
         source.Play();
     }
@@ -60,6 +67,7 @@ public class TG_SoundManager : MonoBehaviour {
     /// <param name="source"></param>
     public void playRandomSound(List<AudioClip> list, AudioSource source)
     {
+        if (source == sfxSource && !TG_GameManager.instance.soundOn) return;
         int rand = UnityEngine.Random.Range(0, list.Count);
         AudioClip audio = list[rand];
 

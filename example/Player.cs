@@ -1,0 +1,169 @@
+// The host's part: what a player does and sees. Commands feed touches, keys and button clicks into
+// the engine stand-in and run frames; Look prints the scene, the visible screens with their texts
+// and buttons, the HUD, the heroes and the sounds heard since the last look.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+	public static class Player
+	{
+		static readonly Dictionary<string, int> heard = new Dictionary<string, int>();
+
+		/// <summary>Registers the scenes and loads "Boot"; the save goes to dataPath.</summary>
+		public static void Start(string dataPath)
+		{
+			Host.Reset();
+			Host.DataPath = dataPath;
+			System.IO.Directory.CreateDirectory(dataPath);
+			Host.RegisterScene("Boot", BootScene.Build);
+			Host.RegisterScene("InGame", GameScene.Build);
+			Host.RegisterScene("SelectHeroScene", SelectHeroScene.Build);
+			Host.SoundPlayed -= Heard;
+			Host.SoundPlayed += Heard;
+			heard.Clear();
+			Host.LoadScene("Boot");
+		}
+
+		static void Heard(AudioSource source)
+		{
+			if (source.clip == null || source.mute) return;
+			heard.TryGetValue(source.clip.name, out int n);
+			heard[source.clip.name] = n + 1;
+		}
+
+		public static void Wait(float seconds) => Host.RunSeconds(seconds);
+
+		public static void Tap(float x = -1, float y = -1)
+		{
+			Vector2 p = new Vector2(x < 0 ? Screen.width / 2f : x, y < 0 ? Screen.height / 2f : y);
+			Input.QueueTouch(TouchPhase.Began, p);
+			Host.RunFrame();
+			Input.QueueTouch(TouchPhase.Ended, p);
+			Host.RunFrame();
+		}
+
+		/// <summary>A swipe of dx pixels over half a second, released while moving (it flings).</summary>
+		public static void Drag(float dx)
+		{
+			const int steps = 30;
+			Vector2 p = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			Input.QueueTouch(TouchPhase.Began, p);
+			Host.RunFrame();
+			for (int i = 0; i < steps; i++)
+			{
+				p.x += dx / steps;
+				Input.QueueTouch(TouchPhase.Moved, p, new Vector2(dx / steps, 0));
+				Host.RunFrame();
+			}
+			Input.QueueTouch(TouchPhase.Ended, p);
+			Host.RunFrame();
+		}
+
+		/// <summary>Presses the visible button of that name (the top one if several); false if none.</summary>
+		public static bool Click(string name)
+		{
+			Button button = null;
+			foreach (Button b in Host.FindAll<Button>())
+				if (b.interactable && string.Equals(b.gameObject.name, name, StringComparison.OrdinalIgnoreCase) && Visible(b.gameObject)) button = b;
+			if (button == null) return false;
+			Vector2 p = new Vector2(Screen.width / 2f + button.transform.position.x, Screen.height / 2f + button.transform.position.y);
+			Host.PointerOverUI = true;
+			Input.QueueTouch(TouchPhase.Began, p);
+			button.onClick.Invoke();
+			Host.RunFrame();
+			Input.QueueTouch(TouchPhase.Ended, p);
+			Host.RunFrame();
+			Host.PointerOverUI = false;
+			return true;
+		}
+
+		public static void Key(KeyCode key)
+		{
+			Input.QueueKeyUp(key);
+			Host.RunFrame();
+		}
+
+		/// <summary>Active, on screen and not faded out (the alphas of its Graphics and their parents').</summary>
+		public static bool Visible(GameObject go)
+		{
+			if (!go.activeInHierarchy) return false;
+			if (go.transform is RectTransform && Mathf.Abs(go.transform.position.x) > Screen.width / 2f) return false;
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				Graphic g = t.GetComponent<Graphic>();
+				if (g != null && g.color.a < 0.05f) return false;
+				Image image = g as Image;
+				if (image != null && !image.enabled) return false;
+			}
+			return true;
+		}
+
+		public static string Look()
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.AppendLine("scene: " + Host.CurrentScene + (Time.timeScale == 0 ? " (paused)" : ""));
+			foreach (GameObject root in Host.Roots)
+			{
+				if (root.name != "Canvas" || !root.activeInHierarchy) continue;
+				foreach (Transform screen in root.transform)
+				{
+					if (!Visible(screen.gameObject)) continue;
+					List<string> texts = new List<string>(), buttons = new List<string>();
+					foreach (Text t in screen.GetComponentsInChildren<Text>())
+						if (Visible(t.gameObject) && t.text != "") texts.Add("\"" + t.text + "\"");
+					foreach (Button b in screen.GetComponentsInChildren<Button>())
+						if (Visible(b.gameObject)) buttons.Add(b.gameObject.name);
+					if (texts.Count == 0 && buttons.Count == 0) continue;
+					sb.AppendLine("  [" + screen.gameObject.name + "] " + string.Join(" ", texts) + (buttons.Count > 0 ? "  buttons: " + string.Join(", ", buttons) : ""));
+				}
+			}
+			if (TG_PlayerManager.instance != null && Host.CurrentScene == "InGame")
+			{
+				foreach (GameObject hero in TG_PlayerManager.instance.allPlayers)
+				{
+					if (hero == null) continue;
+					TG_CharacterController cc = hero.GetComponent<TG_CharacterController>();
+					sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  hero {0}{1}: x {2:F1} y {3:F1} speed {4:F1}{5}{6}{7}", cc.costume.name,
+						cc.leader ? " (leader)" : "", hero.transform.position.x, hero.transform.position.y, cc.hSpeed,
+						cc.grounded ? " grounded" : " in the air", cc.invincible ? " invincible" : "", cc.animator.GetBool("bike") ? " on motorbike" : ""));
+				}
+				TG_Statistic s = TG_Statistic.instance;
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  run: {0:F0} m, {1} coins, {2} kills, {3} jumps; total coins {4}, best {5:F0} m",
+					s.distanceCurrent, s.coinCurrent, s.enemyKilledCurrent, s.jumpTimesCurrent, s.coinTotal, s.distanceBest));
+			}
+			AudioSource music = TG_SoundManager.instance != null ? TG_SoundManager.instance.musicSource : null;
+			if (music != null)
+				sb.AppendLine("  music: " + (music.isPlaying && !music.mute ? "playing \"" + music.clip.name + "\"" : "silent"));
+			List<string> sounds = new List<string>();
+			foreach (var e in heard) if (e.Key != "music") sounds.Add(e.Key + (e.Value > 1 ? " x" + e.Value : ""));
+			heard.Clear();
+			sb.Append("  sounds since last look: " + (sounds.Count > 0 ? string.Join(", ", sounds) : "none"));
+			return sb.ToString();
+		}
+
+		/// <summary>Runs one typed command; returns false when it is not understood.</summary>
+		public static bool Command(string line)
+		{
+			string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0) return true;
+			float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
+			switch (w[0].ToLowerInvariant())
+			{
+				case "wait": Wait(w.Length > 1 ? F(1) : 1f); return true;
+				case "tap": if (w.Length > 2) Tap(F(1), F(2)); else Tap(); return true;
+				case "drag": Drag(F(1)); return true;
+				case "click":
+					if (w.Length < 2 || !Click(string.Join(" ", w, 1, w.Length - 1))) Host.Print("no visible button \"" + (w.Length > 1 ? w[1] : "") + "\"");
+					return true;
+				case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w.Length > 1 ? w[1] : "Escape", true)); return true;
+				case "look": Host.Print(Look()); return true;
+				default: return false;
+			}
+		}
+	}
+}

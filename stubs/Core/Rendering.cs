@@ -1,0 +1,194 @@
+// Stand-in for the Unity engine's camera, renderers, assets, animator, particles and audio
+// (UnityEngine.Camera, Renderer, SpriteRenderer, MeshRenderer, Sprite, Texture2D, Material,
+// Animator, ParticleSystem, AudioSource, AudioClip). Nothing is drawn or heard: they keep the
+// state the scripts set and read (bounds, parameters, play state).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>A perspective camera looking down its forward axis (+z unrotated).</summary>
+	public partial class Camera : Behaviour
+	{
+		static readonly List<Camera> cameras = new List<Camera>();
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+		public Color backgroundColor = Color.black;
+		public Camera() { cameras.Add(this); }
+
+		public static Camera main
+		{
+			get
+			{
+				cameras.RemoveAll(c => c.destroyed);
+				foreach (Camera c in cameras)
+					if (c.enabledFlag && c.gameObject.tag == "MainCamera" && c.gameObject.activeInHierarchy) return c;
+				return null;
+			}
+		}
+		public float aspect => (float)Screen.width / Screen.height;
+
+		float HalfHeight(float distance) => Mathf.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f) * distance;
+
+		/// <summary>x and y in 0..1 across the view, z the distance from the camera.</summary>
+		public Vector3 ViewportToWorldPoint(Vector3 v)
+		{
+			float h = HalfHeight(v.z), w = h * aspect;
+			Vector3 local = new Vector3((v.x - 0.5f) * 2f * w, (v.y - 0.5f) * 2f * h, v.z);
+			return transform.position + transform.rotation * local;
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 p)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float h = HalfHeight(Math.Abs(local.z) < 1e-6f ? 1e-6f : local.z), w = h * aspect;
+			return new Vector3(local.x / (2f * w) + 0.5f, local.y / (2f * h) + 0.5f, local.z);
+		}
+	}
+
+	public partial class Material : Object
+	{
+		public Color color = Color.white;
+		public Material(string name) { this.name = name; }
+	}
+
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public partial class Texture : Object
+	{
+		public int width, height;
+	}
+
+	/// <summary>A blank texture; ReadPixels reads a blank screen.</summary>
+	public partial class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
+	}
+
+	/// <summary>A blank placeholder sprite: only its size in world units counts.</summary>
+	public partial class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public float pixelsPerUnit { get; private set; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+		{
+			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
+		}
+		public Vector2 size => new Vector2(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit);
+	}
+
+	public abstract partial class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+		public Material sharedMaterial { get => material; set => material = value; }
+		public abstract Bounds bounds { get; }
+		protected static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+	}
+
+	public partial class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+		public bool flipX;
+		/// <summary>The sprite's size scaled by the transform, around its pivot.</summary>
+		public override Bounds bounds
+		{
+			get
+			{
+				if (sprite == null) return new Bounds(transform.position, Vector3.zero);
+				Vector2 s = sprite.size;
+				Vector3 local = new Vector3((0.5f - sprite.pivot.x) * s.x, (0.5f - sprite.pivot.y) * s.y, 0);
+				return new Bounds(transform.TransformPoint(local), Abs(Vector3.Scale(new Vector3(s.x, s.y, 0), transform.lossyScale)));
+			}
+		}
+	}
+
+	/// <summary>Its bounds come from localBounds, a box the host sets in the object's own space.</summary>
+	public partial class MeshRenderer : Renderer
+	{
+		public Bounds localBounds = new Bounds(Vector3.zero, Vector3.one);
+		public override Bounds bounds => new Bounds(transform.TransformPoint(localBounds.center), Abs(Vector3.Scale(localBounds.size, transform.lossyScale)));
+	}
+
+	/// <summary>Keeps its parameters; triggers stay set until reset.</summary>
+	public partial class Animator : Behaviour
+	{
+		[SerializeField] Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		[SerializeField] Dictionary<string, float> floats = new Dictionary<string, float>();
+		[SerializeField] Dictionary<string, int> ints = new Dictionary<string, int>();
+		[SerializeField] HashSet<string> triggers = new HashSet<string>();
+		public void SetBool(string name, bool value) => bools[name] = value;
+		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+		public void SetFloat(string name, float value) => floats[name] = value;
+		public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+		public void SetInteger(string name, int value) => ints[name] = value;
+		public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
+		public void SetTrigger(string name) => triggers.Add(name);
+		public void ResetTrigger(string name) => triggers.Remove(name);
+		/// <summary>Stand-in only: whether a trigger was set and not reset.</summary>
+		public bool IsTriggerSet(string name) => triggers.Contains(name);
+	}
+
+	public partial class ParticleSystem : Component
+	{
+		bool playing;
+		public int playCount { get; private set; }
+		public bool isPlaying => playing;
+		public void Play(bool withChildren = true) { if (!playing) playCount++; playing = true; }
+		public void Stop(bool withChildren = true) { playing = false; }
+		public void Clear(bool withChildren = true) { }
+	}
+
+	public partial class AudioClip : Object
+	{
+		public float length { get; private set; }
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+		}
+	}
+
+	/// <summary>Keeps its play state; a clip that does not loop stops after its length.</summary>
+	public partial class AudioSource : Behaviour
+	{
+		static readonly List<AudioSource> playing = new List<AudioSource>();
+		public AudioClip clip;
+		public bool loop;
+		public bool mute;
+		public float volume = 1f;
+		public bool playOnAwake;
+		bool isOn;
+		float playedFor;
+		public bool isPlaying => isOn;
+		public void Play()
+		{
+			isOn = true;
+			playedFor = 0f;
+			if (!playing.Contains(this)) playing.Add(this);
+			Host.RaiseSoundPlayed(this);
+		}
+		public void Stop() { isOn = false; }
+		public void Pause() { isOn = false; }
+		internal static void Tick(float dt)
+		{
+			foreach (AudioSource s in playing.ToArray())
+			{
+				s.playedFor += dt;
+				if (s.destroyed || !s.isOn || (!s.loop && (s.clip == null || s.playedFor >= s.clip.length)))
+				{
+					s.isOn = s.isOn && !s.destroyed && s.loop;
+					playing.Remove(s);
+				}
+			}
+		}
+	}
+}
