@@ -19,7 +19,7 @@ namespace Example
 			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
 			cam.AddComponent<TG_CameraFollowTarget>().offsetX = 8f;
-			GameObject plane = Go("FillScreenPlane");
+			GameObject plane = Go("FillScreenPlane", cam.transform);
 			plane.AddComponent<MeshRenderer>();
 			plane.AddComponent<TG_FillScreen>();
 
@@ -164,8 +164,8 @@ namespace Example
 				int row = i;
 				float y = 100 - i * 100;
 				GameObject current = ChallengeRow(go.transform, "Challenge" + (i + 1), 0, y);
-				Anim(current, "headOut", DOTweenAnimationType.LocalMove, 0.4f, 0, new Vector3(-1000, y, 0), false, () => screen.PositionBack1(row));
-				GameObject next = ChallengeRow(go.transform, "NextChallenge" + (i + 1), 1000, y);
+				Anim(current, "headOut", DOTweenAnimationType.LocalMove, 0.4f, 0, new Vector3(-500, y, 0), false, () => screen.PositionBack1(row));
+				GameObject next = ChallengeRow(go.transform, "NextChallenge" + (i + 1), 500, y);
 				Anim(next, "headIn", DOTweenAnimationType.LocalMove, 0.4f, 0, new Vector3(0, y, 0), false, () => screen.PositionBack2(row));
 				screen.challengeObjectsCurrent.Add(current);
 				screen.challengeObjectsNext.Add(next);

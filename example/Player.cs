@@ -18,6 +18,10 @@ namespace Example
 		public static void Start(string dataPath)
 		{
 			Host.Reset();
+			StartApp.StartAppWrapper.Reset();
+			UM_AdManager.Reset();
+			UM_ShareUtility.Reset();
+			UM_GameServices.Reset();
 			Host.DataPath = dataPath;
 			System.IO.Directory.CreateDirectory(dataPath);
 			Host.RegisterScene("Boot", BootScene.Build);
@@ -92,13 +96,11 @@ namespace Example
 		public static bool Visible(GameObject go)
 		{
 			if (!go.activeInHierarchy) return false;
-			if (go.transform is RectTransform && Mathf.Abs(go.transform.position.x) > Screen.width / 2f) return false;
 			for (Transform t = go.transform; t != null; t = t.parent)
 			{
+				if (t is RectTransform && Mathf.Abs(t.position.x) > Screen.width / 2f) return false;
 				Graphic g = t.GetComponent<Graphic>();
-				if (g != null && g.color.a < 0.05f) return false;
-				Image image = g as Image;
-				if (image != null && !image.enabled) return false;
+				if (g != null && (g.color.a < 0.05f || (t == go.transform && !g.enabled))) return false;
 			}
 			return true;
 		}
@@ -132,6 +134,7 @@ namespace Example
 						cc.leader ? " (leader)" : "", hero.transform.position.x, hero.transform.position.y, cc.hSpeed,
 						cc.grounded ? " grounded" : " in the air", cc.invincible ? " invincible" : "", cc.animator.GetBool("bike") ? " on motorbike" : ""));
 				}
+				sb.AppendLine("  roofs: " + Roofs());
 				TG_Statistic s = TG_Statistic.instance;
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  run: {0:F0} m, {1} coins, {2} kills, {3} jumps; total coins {4}, best {5:F0} m",
 					s.distanceCurrent, s.coinCurrent, s.enemyKilledCurrent, s.jumpTimesCurrent, s.coinTotal, s.distanceBest));
@@ -144,6 +147,23 @@ namespace Example
 			heard.Clear();
 			sb.Append("  sounds since last look: " + (sounds.Count > 0 ? string.Join(", ", sounds) : "none"));
 			return sb.ToString();
+		}
+
+		/// <summary>The buildings the ground creator holds, left to right, with what stands on them.</summary>
+		static string Roofs()
+		{
+			List<string> parts = new List<string>();
+			Transform grounds = TG_StaticVars.instance.GroundParent.transform;
+			float lastEnd = float.NaN;
+			foreach (Transform child in grounds)
+			{
+				TG_Building b = child.GetComponent<TG_Building>();
+				if (!float.IsNaN(lastEnd)) parts.Add(string.Format(CultureInfo.InvariantCulture, "gap {0:F1}", b.posStart.x - lastEnd));
+				string on = (b.enemies.Count > 0 ? ", " + b.enemies.Count + " enemies" : "") + (b.obstacles.Count > 0 ? ", " + b.obstacles.Count + " obstacles" : "");
+				parts.Add(string.Format(CultureInfo.InvariantCulture, "{0:F0}..{1:F0} at y {2:F1}{3}{4}", b.posStart.x, b.posEnd.x, b.posStart.y, b.insideBuilding ? " indoor" : "", on));
+				lastEnd = b.posEnd.x;
+			}
+			return string.Join(" | ", parts);
 		}
 
 		/// <summary>Runs one typed command; returns false when it is not understood.</summary>

@@ -18,6 +18,7 @@ namespace Example
 
 			Transform canvas = Ui("Canvas", null).transform;
 			GameObject carousel = Ui("Carousel", canvas);
+			Transform panel = Ui("HeroSelection", canvas).transform;
 			ScrollRect scroll = carousel.AddComponent<ScrollRect>();
 			GameObject content = Ui("Content", carousel.transform);
 			scroll.content = (RectTransform)content.transform;
@@ -26,14 +27,14 @@ namespace Example
 			cards.scrollRect = scroll;
 			cards.unlockedMaterial = new Material("Unlocked");
 			cards.lockedMaterial = new Material("Locked");
-			cards.heroNameText = Label(canvas, "HeroName", "", 0, 220);
-			cards.heroDescText = Label(canvas, "HeroDesc", "", 0, 180);
-			cards.pageNumberText = Label(canvas, "Page", "", 0, -180);
-			cards.unlockText = Label(canvas, "UnlockText", "UNLOCK", 0, -220);
-			cards.unlockPriceText = Label(canvas, "UnlockPrice", "", 100, -220);
-			cards.unlockButton = Btn(canvas, "Unlock", null, 0, -260);
-			cards.restoreButton = Btn(canvas, "Restore", null, -300, -260);
-			cards.playButton = Btn(canvas, "Play", null, 0, -260);
+			cards.heroNameText = Label(panel, "HeroName", "", 0, 220);
+			cards.heroDescText = Label(panel, "HeroDesc", "", 0, 180);
+			cards.pageNumberText = Label(panel, "Page", "", 0, -180);
+			cards.unlockText = Label(panel, "UnlockText", "UNLOCK", 0, -220);
+			cards.unlockPriceText = Label(panel, "UnlockPrice", "", 100, -220);
+			cards.unlockButton = Btn(panel, "Unlock", null, 0, -260);
+			cards.restoreButton = Btn(panel, "Restore", null, -300, -260);
+			cards.playButton = Btn(panel, "Play", null, 0, -260);
 		}
 	}
 }

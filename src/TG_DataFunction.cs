@@ -101,6 +101,7 @@ public class TG_DataFunction : MonoBehaviour {
 		// past the array.
 		if (this.gameData.currentChallengesID != null) {
 			int count = this.gameData.currentChallengesID.Count;
+			System.Collections.Generic.List<int> unknownSlots = new System.Collections.Generic.List<int>();
 			for (int i = 0; i < count; i++) 
 			{
 				TG_Challenge chal = TG_ChallengeManager.instance.FindChallengeByID(this.gameData.currentChallengesID[i]);
@@ -111,13 +112,15 @@ public class TG_DataFunction : MonoBehaviour {
 				}
 				else {
 					// An id that no longer matches a challenge lets the manager fill slot i
-					// instead.
-					TG_ChallengeManager.instance.GetChallenge(i);
+					// instead, once the known ones are back in their slots (so none is taken twice).
+					unknownSlots.Add(i);
 				}
 
 
 
 			}
+			foreach (int i in unknownSlots)
+				TG_ChallengeManager.instance.GetChallenge(i);
 		}
 
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the ad plug-ins: StartApp's StartAppWrapper and Ultimate Mobile's UM_AdManager.
+// Stand-in for the ad plug-ins the game calls: StartApp.StartAppWrapper and UM_AdManager.
 // No network: every call prints one "[ads]" line saying what was asked and what it answered.
 using UnityEngine;
 

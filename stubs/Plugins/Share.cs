@@ -1,4 +1,4 @@
-// Stand-in for Ultimate Mobile's share sheet (UM_ShareUtility): records and prints the request.
+// Stand-in for the share sheet plug-in (UM_ShareUtility): records and prints the request.
 using UnityEngine;
 
 public static class UM_ShareUtility
