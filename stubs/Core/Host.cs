@@ -365,7 +365,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
 		internal static void Advance(float dt)
 		{
 			frameCount++;
@@ -397,15 +396,9 @@ namespace UnityEngine
 		static HashSet<KeyCode> keysUp = new HashSet<KeyCode>(), nextKeysUp = new HashSet<KeyCode>();
 		public static int touchCount => current.Count;
 		public static Touch GetTouch(int index) => current[index];
-		public static Touch[] touches => current.ToArray();
-		public static Vector3 mousePosition => current.Count > 0 ? (Vector3)current[0].position : Vector3.zero;
 		public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => false;
-		public static bool GetKey(KeyCode key) => false;
 		public static float GetAxisRaw(string axis) => 0f;
-		public static float GetAxis(string axis) => 0f;
 		public static bool GetButtonDown(string button) => false;
-		public static bool GetMouseButtonDown(int button) => current.Exists(t => t.phase == TouchPhase.Began);
 
 		/// <summary>Host side: a touch that the next frame sees.</summary>
 		public static void QueueTouch(TouchPhase phase, Vector2 position, Vector2 delta = default)
@@ -434,7 +427,6 @@ namespace UnityEngine
 		public static int targetFrameRate = -1;
 		public static bool isPlaying => true;
 		public static string persistentDataPath => Host.DataPath;
-		public static string loadedLevelName => Host.CurrentScene;
 		public static void LoadLevel(string name) => Host.RequestLoad(name);
 		public static void Quit() => Host.Quit();
 	}

@@ -10,9 +10,6 @@ namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public partial class Object
 	{
@@ -35,7 +32,6 @@ namespace UnityEngine
 
 		/// <summary>Takes effect at the end of the frame (after t seconds when t is given).</summary>
 		public static void Destroy(Object obj, float t = 0f) { if ((object)obj != null) Host.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if ((object)obj != null) Host.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -45,12 +41,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, position, rotation);
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (Component c in Host.AllComponents())
-				if (c is T t && c.gameObject.activeInHierarchy) return t;
-			return null;
-		}
 	}
 
 	public sealed partial class GameObject : Object
@@ -158,12 +148,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Host.AllGameObjects())
-				if (go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
 	}
 
 	public partial class Component : Object
@@ -211,8 +195,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
 		public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
 		public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
-		public void StopAllCoroutines() => Host.StopCoroutines(this);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -227,13 +209,7 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
 		public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
-		public Transform Find(string n)
-		{
-			foreach (Transform c in children) if (c.gameObject.name == n) return c;
-			return null;
-		}
 
 		public Vector3 localPosition { get => lp; set => lp = value; }
 		public Quaternion localRotation { get => lr; set => lr = value; }
@@ -288,12 +264,6 @@ namespace UnityEngine
 			}
 			if (wasActive != gameObject.activeInHierarchy) Host.ActivationChanged(gameObject, !wasActive);
 		}
-		public void SetAsLastSibling()
-		{
-			if (parentT == null) return;
-			parentT.children.Remove(this);
-			parentT.children.Add(this);
-		}
 
 		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 worldPosition)
@@ -303,7 +273,6 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) => lr = lr * Quaternion.Euler(x, y, z);
 		public void Rotate(Vector3 euler) => Rotate(euler.x, euler.y, euler.z);
-		public void Translate(Vector3 d) => position = position + d;
 	}
 
 	/// <summary>A UI transform; anchoredPosition is the local x/y.</summary>

@@ -31,13 +31,6 @@ namespace UnityEngine
 
 		public Rigidbody() { Physics.bodies.Add(this); }
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			bool instant = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
-			float div = mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1f;
-			velocity += force / div * (instant ? 1f : Time.deltaTime);
-		}
-
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
 			bool instant = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;

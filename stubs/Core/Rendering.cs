@@ -13,8 +13,6 @@ namespace UnityEngine
 		static readonly List<Camera> cameras = new List<Camera>();
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public Color backgroundColor = Color.black;
 		public Camera() { cameras.Add(this); }
 
 		public static Camera main
@@ -89,7 +87,6 @@ namespace UnityEngine
 		public Material material;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public Material sharedMaterial { get => material; set => material = value; }
 		public abstract Bounds bounds { get; }
 		protected static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 	}
@@ -98,7 +95,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
 		/// <summary>The sprite's size scaled by the transform, around its pivot.</summary>
 		public override Bounds bounds
 		{
@@ -124,16 +120,11 @@ namespace UnityEngine
 	{
 		[SerializeField] Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		[SerializeField] Dictionary<string, float> floats = new Dictionary<string, float>();
-		[SerializeField] Dictionary<string, int> ints = new Dictionary<string, int>();
 		[SerializeField] HashSet<string> triggers = new HashSet<string>();
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 		public void SetFloat(string name, float value) => floats[name] = value;
-		public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-		public void SetInteger(string name, int value) => ints[name] = value;
-		public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
 		public void SetTrigger(string name) => triggers.Add(name);
-		public void ResetTrigger(string name) => triggers.Remove(name);
 		/// <summary>Stand-in only: whether a trigger was set and not reset.</summary>
 		public bool IsTriggerSet(string name) => triggers.Contains(name);
 	}
@@ -145,7 +136,6 @@ namespace UnityEngine
 		public bool isPlaying => playing;
 		public void Play(bool withChildren = true) { if (!playing) playCount++; playing = true; }
 		public void Stop(bool withChildren = true) { playing = false; }
-		public void Clear(bool withChildren = true) { }
 	}
 
 	public partial class AudioClip : Object
@@ -164,8 +154,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public bool mute;
-		public float volume = 1f;
-		public bool playOnAwake;
 		bool isOn;
 		float playedFor;
 		public bool isPlaying => isOn;
@@ -177,7 +165,6 @@ namespace UnityEngine
 			Host.RaiseSoundPlayed(this);
 		}
 		public void Stop() { isOn = false; }
-		public void Pause() { isOn = false; }
 		internal static void Tick(float dt)
 		{
 			foreach (AudioSource s in playing.ToArray())

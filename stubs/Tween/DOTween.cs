@@ -1,5 +1,5 @@
 // Stand-in for DOTween's entry points: DOTween.To and the shortcut extensions the game calls
-// (DOScale, DOMove, DOMoveX, DOLocalMoveX, DORotate, DOFade, DOColor, DOKill).
+// (DOScale, DOMoveX, DORotate, DOFade, DOColor, DOKill).
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +19,7 @@ namespace DG.Tweening
 		}
 	}
 
-	/// <summary>Unclamped interpolations (overshooting eases and Incremental loops go past 0..1).</summary>
+	/// <summary>Unclamped interpolations (overshooting eases go past 0..1).</summary>
 	internal static class Lerps
 	{
 		internal static int Int(int a, int b, float f)
@@ -70,20 +70,9 @@ namespace DG.Tweening
 			return t.DOScale(new Vector3(endValue, endValue, endValue), duration);
 		}
 
-		public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
-		{
-			return Make(t, () => t.position, v => t.position = v, endValue, duration, Lerps.V3);
-		}
-
 		public static Tweener DOMoveX(this Transform t, float endValue, float duration)
 		{
 			return Make(t, () => t.position.x, x => { Vector3 p = t.position; p.x = x; t.position = p; },
-				endValue, duration, Lerps.Float);
-		}
-
-		public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
-		{
-			return Make(t, () => t.localPosition.x, x => { Vector3 p = t.localPosition; p.x = x; t.localPosition = p; },
 				endValue, duration, Lerps.Float);
 		}
 

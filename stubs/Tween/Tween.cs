@@ -9,7 +9,7 @@ namespace DG.Tweening
 	public delegate T DOGetter<out T>();
 	public delegate void DOSetter<in T>(T pNewValue);
 
-	public enum LoopType { Restart, Yoyo, Incremental }
+	public enum LoopType { Restart, Yoyo }
 
 	public abstract class Tween
 	{
@@ -60,8 +60,6 @@ namespace DG.Tweening
 		internal abstract void Begin();
 		/// <summary>Sets the value at eased fraction f of the current loop's span.</summary>
 		internal abstract void Apply(float f);
-		/// <summary>Incremental loops: the next loop goes on from the end by the same amount.</summary>
-		internal abstract void NextIncrement();
 
 		internal void Advance(float dt)
 		{
@@ -93,7 +91,6 @@ namespace DG.Tweening
 				}
 				position -= duration;
 				completedLoops++;
-				if (loopType == LoopType.Incremental) NextIncrement();
 			}
 			ApplyLoop(completedLoops, position / duration);
 			Safe(onUpdate);
@@ -115,8 +112,6 @@ namespace DG.Tweening
 
 		private void ApplyFinal()
 		{
-			if (loops > 0 && loopType == LoopType.Incremental)
-				while (completedLoops < loops - 1) { completedLoops++; NextIncrement(); }
 			int last = loops < 0 ? completedLoops : Math.Max(loops, 1) - 1;
 			ApplyLoop(last, 1f);
 		}
@@ -134,10 +129,9 @@ namespace DG.Tweening
 	{
 		internal override void Begin() { }
 		internal override void Apply(float f) { }
-		internal override void NextIncrement() { }
 	}
 
-	/// <summary>Tweens a T through a getter/setter; lerp must extrapolate (t outside 0..1).</summary>
+	/// <summary>Tweens a T through a getter/setter; lerp must extrapolate (OutBack goes past 1).</summary>
 	internal sealed class ValueTweener<T> : Tweener
 	{
 		private readonly DOGetter<T> getter;
@@ -165,13 +159,6 @@ namespace DG.Tweening
 		}
 
 		internal override void Apply(float f) { setter?.Invoke(lerp(start, end, f)); }
-
-		internal override void NextIncrement()
-		{
-			T next = lerp(start, end, 2f);
-			start = end;
-			end = next;
-		}
 	}
 
 	/// <summary>Chaining settings; each returns the tween it was called on.</summary>

@@ -19,6 +19,5 @@ namespace UnityEngine.EventSystems
 		private void OnDestroy() { if (ReferenceEquals(s_Current, this)) s_Current = null; }
 
 		public bool IsPointerOverGameObject() { return Host.PointerOverUI; }
-		public bool IsPointerOverGameObject(int pointerId) { return Host.PointerOverUI; }
 	}
 }

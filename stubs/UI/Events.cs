@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	[System.Serializable]
 	public class UnityEvent
@@ -21,22 +20,6 @@ namespace UnityEngine.Events
 		public void Invoke()
 		{
 			foreach (UnityAction a in L.ToArray()) a();
-		}
-	}
-
-	[System.Serializable]
-	public class UnityEvent<T0>
-	{
-		[System.NonSerialized] private List<UnityAction<T0>> listeners;
-		private List<UnityAction<T0>> L => listeners ??= new List<UnityAction<T0>>();
-
-		public void AddListener(UnityAction<T0> call) { if (call != null) L.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { L.Remove(call); }
-		public void RemoveAllListeners() { L.Clear(); }
-
-		public void Invoke(T0 arg0)
-		{
-			foreach (UnityAction<T0> a in L.ToArray()) a(arg0);
 		}
 	}
 }
