@@ -139,6 +139,13 @@ namespace Example
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  run: {0:F0} m, {1} coins, {2} kills, {3} jumps; total coins {4}, best {5:F0} m",
 					s.distanceCurrent, s.coinCurrent, s.enemyKilledCurrent, s.jumpTimesCurrent, s.coinTotal, s.distanceBest));
 			}
+			foreach (TG_ContentScroll carousel in Host.FindAll<TG_ContentScroll>())
+			{
+				List<string> cards = new List<string>();
+				for (int i = 0; i < carousel.transform.childCount; i++)
+					cards.Add(TG_CostumeManager.instance.allCostumes[i].name + (carousel.transform.GetChild(i).GetComponent<TG_HeroSelection>().baseLocked.activeSelf ? " (locked)" : ""));
+				sb.AppendLine("  cards: " + string.Join(", ", cards));
+			}
 			AudioSource music = TG_SoundManager.instance != null ? TG_SoundManager.instance.musicSource : null;
 			if (music != null)
 				sb.AppendLine("  music: " + (music.isPlaying && !music.mute ? "playing \"" + music.clip.name + "\"" : "silent"));
