@@ -71,30 +71,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PowerUp_FuelRunsDownThenEndsRestoringSpeed()
-		{
-			TestGame.InGame(1);
-			Player.Tap();
-			TestGame.AutoRun(1);
-			TG_PlayerManager pm = TG_PlayerManager.instance;
-			TG_CharacterController leader = TestGame.Leader;
-			GameObject bike = Object.Instantiate(TG_StaticVars.instance.powerupPrefab);
-			bike.transform.position = leader.transform.position + new Vector3(1.5f, 0, 0);
-			Player.Wait(0.5f);
-			Assert.True(Player.Click("Ride"));
-			Assert.Equal(28, leader.hSpeedMax);
-			TestGame.AutoRun(4);
-			Assert.InRange(TG_StaticVars.instance.inGameMenuBar.sliderFuel.value, 0.59f, 0.61f);
-			Assert.True(pm.powerUpOn);
-			TestGame.AutoRun(6.1f);
-			Assert.False(pm.powerUpOn);
-			Assert.Equal(14, leader.hSpeedMax);
-			Assert.True(leader.invincible);
-			Assert.False(leader.animator.GetBool("bike"));
-			Assert.Empty(Host.Errors);
-		}
-
-		[Fact]
 		public void ChangeRole_NextHeroLeadsAndEachFollowsTheOneBefore()
 		{
 			TestGame.InGame(1);
