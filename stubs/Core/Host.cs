@@ -32,7 +32,7 @@ namespace UnityEngine
 		static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
 		static readonly List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
 		static readonly List<(Coroutine c, int frame)> coroutines = new List<(Coroutine, int)>();
-		static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string), (MethodInfo method, bool takesArg)> methodCache = new Dictionary<(Type, string), (MethodInfo, bool)>();
 		static string pendingScene;
 		static bool building, anyDestroyed;
 		internal static int suspend;
@@ -266,27 +266,28 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- messages
-		static MethodInfo FindMethod(Type t, string name)
+		/// <summary>The message method (cached per type and name), and whether it takes the argument.</summary>
+		static (MethodInfo method, bool takesArg) FindMethod(Type t, string name)
 		{
-			if (methodCache.TryGetValue((t, name), out MethodInfo m)) return m;
+			if (methodCache.TryGetValue((t, name), out var found)) return found;
+			MethodInfo m = null;
 			for (Type k = t; k != null && k != typeof(Component); k = k.BaseType)
 			{
 				foreach (MethodInfo mi in k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (mi.Name == name && mi.GetParameters().Length <= 1) { m = mi; break; }
 				if (m != null) break;
 			}
-			methodCache[(t, name)] = m;
-			return m;
+			return methodCache[(t, name)] = (m, m != null && m.GetParameters().Length == 1);
 		}
 
 		/// <summary>Calls a message method by name (any visibility); an exception is logged, as Unity does.</summary>
 		public static bool Send(Component c, string name, object arg = null)
 		{
-			MethodInfo m = FindMethod(c.GetType(), name);
+			var (m, takesArg) = FindMethod(c.GetType(), name);
 			if (m == null) return false;
 			try
 			{
-				object result = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
+				object result = m.Invoke(c, takesArg ? new[] { arg } : null);
 				if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
 			}
 			catch (TargetInvocationException e)
