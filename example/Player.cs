@@ -45,10 +45,27 @@ namespace Example
 		public static void Tap(float x = -1, float y = -1)
 		{
 			Vector2 p = new Vector2(x < 0 ? Screen.width / 2f : x, y < 0 ? Screen.height / 2f : y);
+			Host.PointerOverUI = OverUI(p);
 			Input.QueueTouch(TouchPhase.Began, p);
 			Host.RunFrame();
 			Input.QueueTouch(TouchPhase.Ended, p);
 			Host.RunFrame();
+			Host.PointerOverUI = false;
+		}
+
+		/// <summary>What a UI raycast finds at screen pixel p: a visible screen's backdrop (it fills the screen) or a visible button.</summary>
+		static bool OverUI(Vector2 p)
+		{
+			foreach (GameObject root in Host.Roots)
+				if (root.name == "Canvas" && root.activeInHierarchy)
+					foreach (Transform screen in root.transform)
+						if (screen.GetComponent<Image>() != null && Visible(screen.gameObject)) return true;
+			foreach (Button b in Host.FindAll<Button>())
+			{
+				Vector2 size = ((RectTransform)b.transform).sizeDelta;
+				if (Visible(b.gameObject) && Mathf.Abs(p.x - Screen.width / 2f - b.transform.position.x) <= size.x / 2 && Mathf.Abs(p.y - Screen.height / 2f - b.transform.position.y) <= size.y / 2) return true;
+			}
+			return false;
 		}
 
 		/// <summary>A swipe of dx pixels over half a second, released while moving (it flings).</summary>

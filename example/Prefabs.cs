@@ -95,17 +95,18 @@ namespace Example
 			return list;
 		}
 
-		/// <summary>A building: its pivot is the top centre of the roof, its box reaches far down.</summary>
+		/// <summary>A building: its pivot is the top centre of the roof; its child "Roof" holds the box, which reaches far down.</summary>
 		static GameObject BuildingPrefab(string name, float width)
 		{
 			GameObject go = Build.Go(name, Holder);
-			go.tag = "Ground";
-			go.layer = Build.GroundLayer;
+			GameObject roof = Build.Go(name + "Roof", go.transform);
+			roof.tag = "Ground";
+			roof.layer = Build.GroundLayer;
 			const float height = 40f;
 			go.AddComponent<MeshRenderer>().localBounds = new Bounds(new Vector3(0, -height / 2, 0), new Vector3(width, height, 10));
-			Build.Box(go, width, height, false, 0, -height / 2, 10);
+			Build.Box(roof, width, height, false, 0, -height / 2, 10);
 			go.AddComponent<TG_Building>();
-			go.AddComponent<TG_BuildingOrganizer>().roof = go;
+			go.AddComponent<TG_BuildingOrganizer>().roof = roof;
 			return go;
 		}
 

@@ -43,12 +43,24 @@ public class TG_BuildingCreator : MonoBehaviour {
 			building = Instantiate(prefab);
 		}
 		building.name = prefab.name;
+		// The pool takes a building's children back with it, its roof too, so a pooled building
+		// gets a roof of its kind again.
+		TG_BuildingOrganizer organizer = building.GetComponent<TG_BuildingOrganizer>();
+		if (organizer.roof.transform.parent != building.transform) {
+			GameObject roofPrefab = prefab.GetComponent<TG_BuildingOrganizer>().roof;
+			organizer.roof = TG_ObjectPooler.instance.GetGameObject(roofPrefab.name);
+			if (organizer.roof == null) {
+				organizer.roof = Instantiate(roofPrefab);
+			}
+			organizer.roof.name = roofPrefab.name;
+			organizer.roof.transform.SetParent(building.transform, false);
+		}
 		// The newest building so far is the last child; the new one goes after it.
 		prevBuilding = transform.childCount > 0 ? transform.GetChild(transform.childCount - 1).gameObject : null;
 		building.transform.SetParent(transform, true);
 
 		// Starts from the prefab's scale, since a pooled building keeps its last stretch.
-		BoxCollider box = building.GetComponent<BoxCollider>();
+		BoxCollider box = organizer.roof.GetComponent<BoxCollider>();
 		Vector3 scale = prefab.transform.localScale;
 		if (withRandomLength) {
 			scale.x = Random.Range(vars.groundDistanceMin, vars.groundDistanceMax) / box.size.x;

@@ -119,6 +119,12 @@ public class TG_CreateAnotherOnTheEnd : MonoBehaviour
 
 	protected virtual void MoveBackground()
 	{
+		// Follows whichever hero leads now, since ChangeRole hands the lead on when a leader dies.
+		if (TG_StaticVars.instance.player != null && player != TG_StaticVars.instance.player)
+		{
+			player = TG_StaticVars.instance.player;
+			playerRigidBody = player.GetComponent<Rigidbody>();
+		}
 		if (player != null)
 		{
 			Vector3 tmpPos = transform.position;

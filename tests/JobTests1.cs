@@ -152,10 +152,15 @@ namespace Tests
 			Assert.True(hidden);
 			TG_GameManager.instance.Jump();
 			Player.Wait(0.1f);
-			float wallX = Put(TG_ThemeManager.instance.currentTheme.groundPrefabs[0].roof, 6.5f, 4f).GetComponent<Collider>().bounds.min.x;
+			Bounds wall = Put(TG_ThemeManager.instance.currentTheme.groundPrefabs[0].roof, 6.5f, 4f).GetComponentInChildren<Collider>().bounds;
 			bool stopped = false;
 			for (int i = 0; i < 30; i++, Host.RunFrame()) stopped |= !TestGame.Leader.isMoving;
-			Assert.True(stopped && TestGame.Leader.transform.position.x < wallX);
+			Assert.True(stopped && TestGame.Leader.transform.position.x < wall.min.x);
+			// With the leader on the roof, the follower drawn after it into the wall is lifted onto the roof.
+			Transform follower = Heroes[1].transform;
+			TestGame.Leader.transform.position = new Vector3(wall.min.x + 2f, wall.max.y + 1f, 0);
+			Player.Wait(0.1f);
+			Assert.True(follower.position.y > wall.max.y);
 			while (Heroes.Count > 0)
 			{
 				TestGame.Leader.transform.position += new Vector3(0, -100, 0);

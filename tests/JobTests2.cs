@@ -93,6 +93,9 @@ namespace Tests
 		{
 			TestGame.InGame(1);
 			Assert.True(Click("Settings"));
+			// A tap on the open screen does not reach the game beneath it.
+			Tap();
+			Assert.False(Vars.gameStarted);
 			Assert.True(Click("Credits"));
 			Transform list = Vars.creditScreen.objectScroll.transform;
 			Assert.InRange(list.localPosition.y, -155f, -153f);

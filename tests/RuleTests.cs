@@ -99,6 +99,14 @@ namespace Tests
 			}
 			TestGame.AutoRun(1);
 			Assert.Equal(h[1].transform.position.x - 1.5f, h[2].transform.position.x, 2);
+			// Once the dead leader is gone, the scrolling layers go on moving with the new leader.
+			TestGame.AutoRun(5);
+			Assert.True(old == null);
+			TG_CreateAnotherOnTheEnd[] layers = Host.FindAll<TG_CreateAnotherOnTheEnd>().ToArray();
+			float[] layerX = layers.Select(l => l.transform.position.x).ToArray();
+			TestGame.AutoRun(1);
+			Assert.Equal(5, layers.Length);
+			Assert.All(layers.Select((l, i) => l.transform.position.x - layerX[i]), dx => Assert.True(dx < -0.1f));
 			Assert.Empty(Host.Errors);
 		}
 

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static string DataPath = System.IO.Path.GetTempPath();
 		public static string CurrentScene { get; private set; } = "";
 		public static bool QuitRequested { get; private set; }
-		/// <summary>True while the pointer is over a UI button (the frames of a click).</summary>
+		/// <summary>True while the pointer is over UI (the frames of a click, or of a tap on a visible screen or button).</summary>
 		public static bool PointerOverUI;
 		public static int Frame => Time.frameCount;
 		/// <summary>Where printed lines go (Debug.Log and the plug-in stand-ins); Console by default.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.EventSystems.EventSystem: only "is the pointer over UI?",
-// answered by the host (Host.PointerOverUI is true in the frames of a click on a button).
+// answered by the host (Host.PointerOverUI is true in the frames of a click on a button, or of a
+// tap on a visible screen or button).
 namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
