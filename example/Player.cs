@@ -56,16 +56,26 @@ namespace Example
 		/// <summary>What a UI raycast finds at screen pixel p: a visible screen's backdrop (it fills the screen) or a visible button.</summary>
 		static bool OverUI(Vector2 p)
 		{
+			foreach (Transform screen in VisibleScreens())
+				if (screen.GetComponent<Image>() != null) return true;
+			foreach (Button b in Host.FindAll<Button>())
+			{
+				Vector2 size = ((RectTransform)b.transform).sizeDelta, d = p - ScreenPoint(b.transform);
+				if (Visible(b.gameObject) && Mathf.Abs(d.x) <= size.x / 2 && Mathf.Abs(d.y) <= size.y / 2) return true;
+			}
+			return false;
+		}
+
+		/// <summary>The screen pixel of a UI object's centre (canvas units are pixels from the screen's centre).</summary>
+		static Vector2 ScreenPoint(Transform ui) => new Vector2(Screen.width / 2f + ui.position.x, Screen.height / 2f + ui.position.y);
+
+		/// <summary>The visible screens: the children of the active Canvas.</summary>
+		static IEnumerable<Transform> VisibleScreens()
+		{
 			foreach (GameObject root in Host.Roots)
 				if (root.name == "Canvas" && root.activeInHierarchy)
 					foreach (Transform screen in root.transform)
-						if (screen.GetComponent<Image>() != null && Visible(screen.gameObject)) return true;
-			foreach (Button b in Host.FindAll<Button>())
-			{
-				Vector2 size = ((RectTransform)b.transform).sizeDelta;
-				if (Visible(b.gameObject) && Mathf.Abs(p.x - Screen.width / 2f - b.transform.position.x) <= size.x / 2 && Mathf.Abs(p.y - Screen.height / 2f - b.transform.position.y) <= size.y / 2) return true;
-			}
-			return false;
+						if (Visible(screen.gameObject)) yield return screen;
 		}
 
 		/// <summary>A swipe of dx pixels over half a second, released while moving (it flings).</summary>
@@ -92,7 +102,7 @@ namespace Example
 			foreach (Button b in Host.FindAll<Button>())
 				if (b.interactable && string.Equals(b.gameObject.name, name, StringComparison.OrdinalIgnoreCase) && Visible(b.gameObject)) button = b;
 			if (button == null) return false;
-			Vector2 p = new Vector2(Screen.width / 2f + button.transform.position.x, Screen.height / 2f + button.transform.position.y);
+			Vector2 p = ScreenPoint(button.transform);
 			Host.PointerOverUI = true;
 			Input.QueueTouch(TouchPhase.Began, p);
 			button.onClick.Invoke();
@@ -126,20 +136,15 @@ namespace Example
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("scene: " + Host.CurrentScene + (Time.timeScale == 0 ? " (paused)" : ""));
-			foreach (GameObject root in Host.Roots)
+			foreach (Transform screen in VisibleScreens())
 			{
-				if (root.name != "Canvas" || !root.activeInHierarchy) continue;
-				foreach (Transform screen in root.transform)
-				{
-					if (!Visible(screen.gameObject)) continue;
-					List<string> texts = new List<string>(), buttons = new List<string>();
-					foreach (Text t in screen.GetComponentsInChildren<Text>())
-						if (Visible(t.gameObject) && t.text != "") texts.Add("\"" + t.text + "\"");
-					foreach (Button b in screen.GetComponentsInChildren<Button>())
-						if (Visible(b.gameObject)) buttons.Add(b.gameObject.name);
-					if (texts.Count == 0 && buttons.Count == 0) continue;
-					sb.AppendLine("  [" + screen.gameObject.name + "] " + string.Join(" ", texts) + (buttons.Count > 0 ? "  buttons: " + string.Join(", ", buttons) : ""));
-				}
+				List<string> texts = new List<string>(), buttons = new List<string>();
+				foreach (Text t in screen.GetComponentsInChildren<Text>())
+					if (Visible(t.gameObject) && t.text != "") texts.Add("\"" + t.text + "\"");
+				foreach (Button b in screen.GetComponentsInChildren<Button>())
+					if (Visible(b.gameObject)) buttons.Add(b.gameObject.name);
+				if (texts.Count == 0 && buttons.Count == 0) continue;
+				sb.AppendLine("  [" + screen.gameObject.name + "] " + string.Join(" ", texts) + (buttons.Count > 0 ? "  buttons: " + string.Join(", ", buttons) : ""));
 			}
 			if (TG_PlayerManager.instance != null && Host.CurrentScene == "InGame")
 			{

@@ -38,21 +38,12 @@ public class TG_BuildingCreator : MonoBehaviour {
 			index = Random.Range(0, parts.Count);
 		}
 		GameObject prefab = parts[index].roof;
-		GameObject building = TG_ObjectPooler.instance.GetGameObject(prefab.name);
-		if (building == null) {
-			building = Instantiate(prefab);
-		}
-		building.name = prefab.name;
+		GameObject building = FromPool(prefab);
 		// The pool takes a building's children back with it, its roof too, so a pooled building
 		// gets a roof of its kind again.
 		TG_BuildingOrganizer organizer = building.GetComponent<TG_BuildingOrganizer>();
 		if (organizer.roof.transform.parent != building.transform) {
-			GameObject roofPrefab = prefab.GetComponent<TG_BuildingOrganizer>().roof;
-			organizer.roof = TG_ObjectPooler.instance.GetGameObject(roofPrefab.name);
-			if (organizer.roof == null) {
-				organizer.roof = Instantiate(roofPrefab);
-			}
-			organizer.roof.name = roofPrefab.name;
+			organizer.roof = FromPool(prefab.GetComponent<TG_BuildingOrganizer>().roof);
 			organizer.roof.transform.SetParent(building.transform, false);
 		}
 		// The newest building so far is the last child; the new one goes after it.
@@ -129,15 +120,24 @@ public class TG_BuildingCreator : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A pooled copy of prefab, or a new one, named as the prefab so the pool takes it back under
+	/// that name.
+	/// </summary>
+	static GameObject FromPool(GameObject prefab) {
+		GameObject go = TG_ObjectPooler.instance.GetGameObject(prefab.name);
+		if (go == null) {
+			go = Instantiate(prefab);
+		}
+		go.name = prefab.name;
+		return go;
+	}
+
+	/// <summary>
 	/// A pooled (or new) copy of prefab parented to the building. It takes the prefab's scale before
 	/// parenting, so the building's stretch does not stretch it.
 	/// </summary>
 	public static GameObject AttachToBuilding(GameObject prefab, GameObject building) {
-		GameObject item = TG_ObjectPooler.instance.GetGameObject(prefab.name);
-		if (item == null) {
-			item = Instantiate(prefab);
-		}
-		item.name = prefab.name;
+		GameObject item = FromPool(prefab);
 		item.transform.rotation = prefab.transform.rotation;
 		item.transform.localScale = prefab.transform.localScale;
 		item.transform.SetParent(building.transform, true);
