@@ -232,7 +232,7 @@ public class TG_CharacterController : MonoBehaviour {
 				if(grounded||jumpCounter<jumpMaxNum){
 					// A touch over a UI element is ignored, and return also skips the remaining
 					// touches this frame.
-					if(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()){
+					if(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId)){
 						return;
 					}
 					// Jumps only once the menu bar has finished showing; the first jump also hides
@@ -256,7 +256,7 @@ public class TG_CharacterController : MonoBehaviour {
         {
             if (Input.GetTouch (i).phase == TouchPhase.Began)
             {
-				if(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject()){
+				if(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId)){
 					return;
 				}
 				if(TG_StaticVars.instance.mainMenuBar.showComplete){

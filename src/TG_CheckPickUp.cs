@@ -11,7 +11,7 @@ public class TG_CheckPickUp : MonoBehaviour {
 			TG_SoundManager.instance.playCoinSound();
 			TG_ObjectPooler.instance.SaveGameObject(other.gameObject);
 		}
-		// Left lying while a power-up runs: GivePowerUp would double the already doubled speed.
+		// Left lying while a power-up runs, as the level places none then.
 		else if(other.tag=="PowerUp"&&!TG_PlayerManager.instance.powerUpOn){
 			TG_Statistic.instance.getPowerUpCurrent++;
 			TG_Statistic.instance.getPowerUpTotal++;

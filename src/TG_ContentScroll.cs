@@ -229,7 +229,7 @@ public class TG_ContentScroll : MonoBehaviour
         }
 
         // Snaps only once the fling has slowed to 50 units/s or less and no finger is down.
-        // animIndex starts one snap tween per newly chosen card, not a new one every frame.
+        // animIndex starts one snap tween per release, not a new one every frame.
         if (Mathf.Abs(scrollRect.velocity.x) <= 50 && !isClicked)
         {
             scrollRect.StopMovement();
@@ -248,6 +248,7 @@ public class TG_ContentScroll : MonoBehaviour
             // Completing the snap tween rather than letting it run keeps it from fighting an
             // active drag or fling.
             rectTransform.DOKill(true);
+            animIndex = -1;
         }
 
     }

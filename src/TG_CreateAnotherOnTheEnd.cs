@@ -99,7 +99,7 @@ public class TG_CreateAnotherOnTheEnd : MonoBehaviour
 		if (transform.childCount > 0)
 		{
 			Transform child = transform.GetChild(0);
-			float tmpObjWidth = child.gameObject.GetComponent<SpriteRenderer>().bounds.size.x;
+			float tmpObjWidth = child.gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.x * child.lossyScale.x;
 			Vector3 tmpPos = child.position;
 			tmpPos.x += tmpObjWidth * 0.5f;
 			Vector3 viewPos = Camera.main.WorldToViewportPoint(tmpPos);

@@ -17,7 +17,8 @@ public class TG_CreateForeground : TG_CreateAnotherOnTheEnd
 		if (transform.childCount > 0)
 		{
 			GameObject tmpObj = transform.GetChild(transform.childCount - 1).gameObject;
-			float tmpObjWidth = tmpObj.GetComponent<SpriteRenderer>().bounds.size.x;
+			// The sprite's own width, as a hidden piece's renderer has empty bounds.
+			float tmpObjWidth = tmpObj.GetComponent<SpriteRenderer>().sprite.bounds.size.x * tmpObj.transform.lossyScale.x;
 			Vector3 newPos = tmpObj.transform.position;
 			newPos.x += tmpObjWidth;
 

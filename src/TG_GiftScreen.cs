@@ -94,6 +94,7 @@ public class TG_GiftScreen : MonoBehaviour {
 
 		whiteImage.DOFade(0, 0.2f).OnComplete(HideWhite);
 		next.gameObject.SetActive(true);
+		play.gameObject.SetActive(true);
 	}
 
 	void ShowName() {

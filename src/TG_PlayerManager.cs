@@ -53,9 +53,12 @@ public class TG_PlayerManager : MonoBehaviour {
 	{
 		mainCharControl.animator.SetBool("bike", true);
 		// The current maximum is stored so PutPowerUpOff can restore it; granting again while one
-		// is active would store the already doubled value.
-		saveMaxSpeed = mainCharControl.hSpeedMax;
-		mainCharControl.hSpeedMax = mainCharControl.hSpeedMax * 2;
+		// is active keeps the stored value and the doubled speed.
+		if (!powerUpOn)
+		{
+			saveMaxSpeed = mainCharControl.hSpeedMax;
+			mainCharControl.hSpeedMax = mainCharControl.hSpeedMax * 2;
+		}
 		mainCharControl.hSpeed = mainCharControl.hSpeedMax;
 		powerUpOn = true;
 		DOTweenAnimation doTweenAni = TG_StaticVars.instance.inGameMenuBar.sliderFuelObject.GetComponent<DOTweenAnimation>();

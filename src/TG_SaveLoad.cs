@@ -29,8 +29,14 @@ public static class TG_SaveLoad
 
             FileStream file = File.Open(Application.persistentDataPath + "/data.tg",
                 FileMode.Open);
-            savedGames = (List<TG_GameData>)binaryFormatter.Deserialize(file);
-            file.Close();
+            try
+            {
+                savedGames = (List<TG_GameData>)binaryFormatter.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
             TG_DataFunction.instance.gameData = savedGames[0];
             TG_DataFunction.instance.gameData.Init();
             TG_DataFunction.instance.LoadAll();

@@ -127,6 +127,10 @@ namespace Tests
 			Assert.True(indoor && enemy && obstacle);
 			Assert.NotNull(V.ObjectParent.GetComponentInChildren<TG_CoinsController>());
 			Assert.NotSame(firstSky, sky.GetChild(0));
+			// Each foreground piece, shown or hidden, starts one width after the one before it.
+			Transform fore = V.ForegroundParent.transform;
+			for (int i = 1; i < fore.childCount; i++)
+				Assert.Equal(fore.GetChild(i - 1).position.x + 8f, fore.GetChild(i).position.x, 3);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -184,7 +188,8 @@ namespace Tests
 			Put(V.powerupPrefab, 1f);
 			Player.Wait(0.4f);
 			Assert.Contains("(paused)", Player.Look());
-			Assert.True(Player.Click("Ride"));
+			// A second press while the prompt fades out does not double the speed again.
+			Assert.True(Player.Click("Ride") && Player.Click("Ride"));
 			TG_CharacterController cc = TestGame.Leader;
 			Assert.True(cc.hSpeed == 28f && cc.animator.GetBool("bike"));
 			TestGame.AutoRun(4f);

@@ -194,6 +194,10 @@ namespace Tests
 			Player.Drag(-200);
 			Player.Wait(3);
 			Centred(1);
+			// A small drag that leaves the same card nearest snaps it back to the centre.
+			Player.Drag(-20);
+			Player.Wait(3);
+			Centred(1);
 			Player.Drag(3000);
 			Centred(0);
 			Player.Drag(-30000);

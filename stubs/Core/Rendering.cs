@@ -79,6 +79,8 @@ namespace UnityEngine
 			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
 		}
 		public Vector2 size => new Vector2(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit);
+		/// <summary>Its box in its own units, around its pivot.</summary>
+		public Bounds bounds => new Bounds(new Vector3((0.5f - pivot.x) * size.x, (0.5f - pivot.y) * size.y, 0), new Vector3(size.x, size.y, 0));
 	}
 
 	public abstract partial class Renderer : Component
@@ -95,15 +97,14 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		/// <summary>The sprite's size scaled by the transform, around its pivot.</summary>
+		/// <summary>The sprite's size scaled by the transform, around its pivot; empty while its object is switched off.</summary>
 		public override Bounds bounds
 		{
 			get
 			{
-				if (sprite == null) return new Bounds(transform.position, Vector3.zero);
-				Vector2 s = sprite.size;
-				Vector3 local = new Vector3((0.5f - sprite.pivot.x) * s.x, (0.5f - sprite.pivot.y) * s.y, 0);
-				return new Bounds(transform.TransformPoint(local), Abs(Vector3.Scale(new Vector3(s.x, s.y, 0), transform.lossyScale)));
+				if (sprite == null || !gameObject.activeSelf) return new Bounds(transform.position, Vector3.zero);
+				Bounds local = sprite.bounds;
+				return new Bounds(transform.TransformPoint(local.center), Abs(Vector3.Scale(local.size, transform.lossyScale)));
 			}
 		}
 	}

@@ -1,6 +1,6 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: only "is the pointer over UI?",
-// answered by the host (Host.PointerOverUI is true in the frames of a click on a button, or of a
-// tap on a visible screen or button).
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: only "is this touch over UI?",
+// answered by the host for its one finger (Host.PointerOverUI is true in the frames of a click on
+// a button, or of a tap on a visible screen or button).
 namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
@@ -19,6 +19,6 @@ namespace UnityEngine.EventSystems
 		private void OnDisable() { if (ReferenceEquals(s_Current, this)) s_Current = null; }
 		private void OnDestroy() { if (ReferenceEquals(s_Current, this)) s_Current = null; }
 
-		public bool IsPointerOverGameObject() { return Host.PointerOverUI; }
+		public bool IsPointerOverGameObject(int pointerId) { return pointerId == 0 && Host.PointerOverUI; }
 	}
 }
