@@ -134,7 +134,7 @@ public class TG_CreateGrounds : MonoBehaviour
 		float coinMaxX = thisBuilding.posEnd.x - coinSize - tmpCoinLayoutWidth * 0.5f;
 		float coinX = Random.Range(coinMinX, coinMaxX);
 		float coinY = thisBuilding.posEnd.y;
-		GameObject coinLayoutObj = Instantiate(tmpCoinLayout, new Vector3(coinX, coinY, 0.0f), Quaternion.identity) as GameObject;
+		GameObject coinLayoutObj = Instantiate(tmpCoinLayout, new Vector3(coinX, coinY, 0.0f), Quaternion.identity);
 		coinLayoutObj.transform.SetParent(TG_StaticVars.instance.ObjectParent.transform, true);
 		//		powerup if available
 		int rAmount = Random.Range(0, 100);
@@ -154,7 +154,7 @@ public class TG_CreateGrounds : MonoBehaviour
 			GameObject powerUp = TG_ObjectPooler.instance.GetGameObject(gOName);
 			if (powerUp == null)
 			{
-				powerUp = Instantiate(TG_StaticVars.instance.powerupPrefab, cCoin.position, Quaternion.identity) as GameObject;
+				powerUp = Instantiate(TG_StaticVars.instance.powerupPrefab, cCoin.position, Quaternion.identity);
 			}
 			powerUp.transform.position = cCoin.position;
 			powerUp.transform.rotation = Quaternion.identity;
@@ -312,7 +312,7 @@ public class TG_CreateGrounds : MonoBehaviour
 					GameObject newCoinObj = TG_ObjectPooler.instance.GetGameObject(gOName);
 					if (newCoinObj == null)
 					{
-						newCoinObj = Instantiate(TG_StaticVars.instance.coinPrefab, new Vector3(moveTo.x, moveTo.y, 0.0f), Quaternion.identity) as GameObject;
+						newCoinObj = Instantiate(TG_StaticVars.instance.coinPrefab, new Vector3(moveTo.x, moveTo.y, 0.0f), Quaternion.identity);
 					}
 					newCoinObj.name = gOName;
 					newCoinObj.transform.position = new Vector3(moveTo.x, moveTo.y, 0.0f);
@@ -335,7 +335,7 @@ public class TG_CreateGrounds : MonoBehaviour
 			GameObject powerUp = TG_ObjectPooler.instance.GetGameObject(gOName);
 			if (powerUp == null)
 			{
-				powerUp = Instantiate(TG_StaticVars.instance.powerupPrefab, randCoin.position, Quaternion.identity) as GameObject;
+				powerUp = Instantiate(TG_StaticVars.instance.powerupPrefab, randCoin.position, Quaternion.identity);
 			}
 			powerUp.transform.position = randCoin.position;
 			powerUp.transform.rotation = Quaternion.identity;

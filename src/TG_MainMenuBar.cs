@@ -53,11 +53,11 @@ public class TG_MainMenuBar : MonoBehaviour {
 		hideComplete = true;
 		hiding = false;
 
-		((Component)titleAnim).DOKill(true);
-		((Component)heroButtonAnim).DOKill(true);
-		((Component)settingButtonAnim).DOKill(true);
+		titleAnim.DOKill(true);
+		heroButtonAnim.DOKill(true);
+		settingButtonAnim.DOKill(true);
 		touchToStartAnim.DOTogglePause();
-		((Component)touchToStartAnim).DOKill(true);
+		touchToStartAnim.DOKill(true);
 
 		// Deactivates the whole bar, so a later Show needs the object re-enabled first.
 		gameObject.SetActive(false);

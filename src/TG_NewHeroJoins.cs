@@ -13,7 +13,7 @@ public class TG_NewHeroJoins : MonoBehaviour {
 		Destroy(oldHero.gameObject);
 
 		//Instantiate
-		GameObject a = (GameObject)Instantiate(TG_PlayerManager.instance.lastCostumePicked.costumeSelectionPrefab);
+		GameObject a = Instantiate(TG_PlayerManager.instance.lastCostumePicked.costumeSelectionPrefab);
 		Vector3 aScale = a.transform.localScale;
 		// Scaled up 200 times to be visible on the UI canvas.
 		aScale.Set(200, 200, 1);

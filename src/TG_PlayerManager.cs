@@ -118,7 +118,7 @@ public class TG_PlayerManager : MonoBehaviour {
 	}
 
 	GameObject CreatePlayer (TG_Costume costume) {
-		GameObject newChar = (GameObject)Instantiate (costume.costumePrefab);
+		GameObject newChar = Instantiate (costume.costumePrefab);
 		allPlayers.Add(newChar);
 		TG_CharacterController charController = newChar.GetComponent<TG_CharacterController> ();
 		charController.costume = costume;
@@ -206,7 +206,7 @@ public class TG_PlayerManager : MonoBehaviour {
 			GameObject go = allPlayers[i];
 			Rigidbody rb = go.GetComponent<Rigidbody> ();
 			TG_CharacterController charController = go.GetComponent<TG_CharacterController> ();
-			TG_PosXLimiter posLimiter =  (TG_PosXLimiter)go.GetComponent<TG_PosXLimiter> ();
+			TG_PosXLimiter posLimiter =  go.GetComponent<TG_PosXLimiter> ();
 			posLimiter.Renew();
 			if (index == 0) {
 				charController.Init();

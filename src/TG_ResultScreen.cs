@@ -456,7 +456,7 @@ public class TG_ResultScreen : MonoBehaviour
 
 		Destroy (child.gameObject);
 
-		GameObject go = (GameObject)Instantiate (TG_CostumeManager.instance.selectedCostume.costumeSelectionPrefab);
+		GameObject go = Instantiate (TG_CostumeManager.instance.selectedCostume.costumeSelectionPrefab);
 
 		Vector3 scale = go.transform.localScale;
 		scale.Set(1,1,1);

@@ -291,11 +291,11 @@ public class TG_StaticVars : MonoBehaviour {
         GameObject prefab = PickRandomPunchParticleSystem();
         string powName = prefab.name;
         Debug.Log("punch prefab name " + powName);
-        GameObject newObject = (GameObject)TG_ObjectPooler.instance.GetGameObject(powName);
+        GameObject newObject = TG_ObjectPooler.instance.GetGameObject(powName);
 
         if (newObject == null)
         {
-            newObject = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+            newObject = Instantiate(prefab, pos, Quaternion.identity);
         }
         else
         {
@@ -311,7 +311,7 @@ public class TG_StaticVars : MonoBehaviour {
 
     public void PlayPuffParticleSystem(Vector3 pos)
     {
-        GameObject newObject = (GameObject)TG_ObjectPooler.instance.GetGameObject(particlePuff.name);
+        GameObject newObject = TG_ObjectPooler.instance.GetGameObject(particlePuff.name);
 
         if (newObject == null)
         {
@@ -326,7 +326,7 @@ public class TG_StaticVars : MonoBehaviour {
 
     public void PlayCrashParticleSystem(Vector3 pos)
     {
-        GameObject newObject = (GameObject)TG_ObjectPooler.instance.GetGameObject(particleCrash.name);
+        GameObject newObject = TG_ObjectPooler.instance.GetGameObject(particleCrash.name);
 
         if (newObject == null)
         {
@@ -346,7 +346,7 @@ public class TG_StaticVars : MonoBehaviour {
 
     public void PlayBoomParticleSystem(Vector3 pos)
     {
-        GameObject newObject = (GameObject)TG_ObjectPooler.instance.GetGameObject(particleBoom.name);
+        GameObject newObject = TG_ObjectPooler.instance.GetGameObject(particleBoom.name);
 
         if (newObject == null)
         {
