@@ -176,7 +176,6 @@ public class TG_ContentScroll : MonoBehaviour
     {
         int length = transform.childCount;
         float minDiff = Mathf.Infinity;
-        RectTransform rt;
         int index = 0;
     
         for(int i = 0; i < length; i++)
@@ -191,7 +190,6 @@ public class TG_ContentScroll : MonoBehaviour
             if(absoluteDiff < minDiff)
             {
                 minDiff = absoluteDiff;
-                rt = childRt;
                 index = i;
             }
         }

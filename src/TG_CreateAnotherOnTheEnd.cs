@@ -128,7 +128,6 @@ public class TG_CreateAnotherOnTheEnd : MonoBehaviour
 		if (player != null)
 		{
 			Vector3 tmpPos = transform.position;
-			Vector3 playerPos = player.transform.position;
 			// Moves the whole strip opposite to the player's horizontal velocity, scaled by speed
 			// for the parallax depth.
 			tmpPos.x -= playerRigidBody.velocity.x * speed * Time.deltaTime;

@@ -29,7 +29,6 @@ public class TG_CreateClouds : TG_CreateAnotherOnTheEnd
 		playerRigidBody = player.GetComponent<Rigidbody>();
 
 		int i;
-		int n = minCount;
 		for (i = 0; i < minCount; ++i)
 		{
 			GameObject gO = GetRandomPrefab();

@@ -195,8 +195,6 @@ public class TG_CreateGrounds : MonoBehaviour
 			return;
 		}
 
-		float btwDist = Vector2.Distance(b1.posEnd, b2.posStart);
-
 		float hS = TG_PlayerManager.instance.mainCharControl.hSpeedMax;
 		float vS = TG_PlayerManager.instance.mainCharControl.vSpeed;
 		float grav = Physics.gravity.y;
@@ -210,8 +208,6 @@ public class TG_CreateGrounds : MonoBehaviour
 		float magnitude = posB1.magnitude;
 		Vector2 moveTo = b1.posEnd;
 		Vector2 bend2 = b2.posStart;
-		Vector2 midPoint = (bend2 - moveTo) * 0.5f;
-		midPoint += moveTo;
 		bool minus = false;
 		// Each step covers this distance along the path, since deltTime is 2 divided by the
 		// current speed.

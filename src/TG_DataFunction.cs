@@ -60,7 +60,7 @@ public class TG_DataFunction : MonoBehaviour {
 		{
 			TG_Challenge chal = TG_ChallengeManager.instance.allChallenges[i];
 
-			TG_GameData.ChallengeData chalData; chalData = new TG_GameData.ChallengeData();
+			TG_GameData.ChallengeData chalData = new TG_GameData.ChallengeData();
 			chalData.id = chal.id; chalData.completed = chal.completed; chalData.counter = chal.currentCounter;
 
 			this.gameData.challenges.Add(chalData);

@@ -45,7 +45,6 @@ public class TG_GhostTrail : MonoBehaviour {
 			newParent=new GameObject();
 			newParent.name="ShadowTrail";
             newSprite=newParent.AddComponent<SpriteRenderer>();
-			Color c = newSprite.color;
 			newParent.transform.SetParent (TG_StaticVars.instance.ObjectParent.transform);
 
 		}

@@ -204,7 +204,6 @@ public class TG_PlayerManager : MonoBehaviour {
 		int count = allPlayers.Count;
 		for (int i = 0; i< count; i++) {
 			GameObject go = allPlayers[i];
-			Rigidbody rb = go.GetComponent<Rigidbody> ();
 			TG_CharacterController charController = go.GetComponent<TG_CharacterController> ();
 			TG_PosXLimiter posLimiter =  go.GetComponent<TG_PosXLimiter> ();
 			posLimiter.Renew();
