@@ -138,14 +138,14 @@ public class TG_CreateGrounds : MonoBehaviour
 		coinLayoutObj.transform.SetParent(TG_StaticVars.instance.ObjectParent.transform, true);
 		//		powerup if available
 		int rAmount = Random.Range(0, 100);
-		bool willCreateCloudPower = false;
+		bool willCreatePowerUp = false;
 		// No power-up is offered while one is already active.
 		if (rAmount > 50 && !TG_PlayerManager.instance.powerUpOn)
 		{
-			willCreateCloudPower = true;
+			willCreatePowerUp = true;
 		}
 
-		if (willCreateCloudPower)
+		if (willCreatePowerUp)
 		{
 			GameObject childCoins = coinLayoutObj.transform.GetChild(0).gameObject;
 			rCoinLayout = Random.Range(0, childCoins.transform.childCount);
@@ -180,10 +180,10 @@ public class TG_CreateGrounds : MonoBehaviour
 		}
 
 		int rAmount = Random.Range(0, 100);
-		bool willCreateCloudPower = false;
+		bool willCreatePowerUp = false;
 		if (rAmount > 50 && !TG_PlayerManager.instance.powerUpOn)
 		{
-			willCreateCloudPower = true;
+			willCreatePowerUp = true;
 		}
 
 		TG_Building b1 = building1.GetComponent<TG_Building>();
@@ -323,7 +323,7 @@ public class TG_CreateGrounds : MonoBehaviour
 			}
 		}
 		// create a power up but mayne
-		if (willCreateCloudPower)
+		if (willCreatePowerUp)
 		{
 			int childIndex = Random.Range(0, coinParent.transform.childCount);
 			Transform randCoin = coinParent.transform.GetChild(childIndex);

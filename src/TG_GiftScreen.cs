@@ -76,14 +76,14 @@ public class TG_GiftScreen : MonoBehaviour {
 	}
 
 	void DelayWhite() {
-		whiteImage.DOFade(0, 0.2f).OnComplete(ScaleHero);
+		whiteImage.DOFade(0, 0.2f).OnComplete(ScaleCoin);
 		gift.gameObject.SetActive(false);
 
 		Color b = new Color(1,1,1,1);
 		checkerBG.color = b;
 	}
 
-	void ScaleHero() {
+	void ScaleCoin() {
 		gotBonus = true;
 		// Starts near zero; OutBack overshoots past 2.5 before settling.
 		coinObject.localScale = new Vector3(0.01f, 0.01f, 1);
