@@ -8,7 +8,7 @@ using static Example.Player;
 
 namespace Tests
 {
-	public class JobTests2
+	public partial class PlayTests
 	{
 		static TG_StaticVars Vars => TG_StaticVars.instance;
 

@@ -6,21 +6,15 @@ using Xunit;
 
 namespace Tests
 {
-	public class JobTests1
+	public partial class PlayTests
 	{
-		static TG_StaticVars V => TG_StaticVars.instance;
-		static TG_Statistic S => TG_Statistic.instance;
+		static TG_Statistic Stats => TG_Statistic.instance;
 		static List<GameObject> Heroes => TG_PlayerManager.instance.allPlayers;
-
-		static GameObject Put(GameObject prefab, float dx, float dy = 0)
-		{
-			return Object.Instantiate(prefab, TestGame.Leader.transform.position + new Vector3(dx, dy, 0), Quaternion.identity);
-		}
 
 		static void NewHero()
 		{
 			TG_PlayerManager.instance.PickRandomCostume();
-			V.CreateNewHero();
+			Vars.CreateNewHero();
 			TG_PlayerManager.instance.CalculateEnemyNeededToBeKilledToGetNewHero();
 		}
 
@@ -64,8 +58,8 @@ namespace Tests
 			TG_CostumeManager.instance.selectedCostume = robot;
 			Player.Wait(2f);
 			Assert.Same(robot, Assert.Single(Heroes).GetComponent<TG_CharacterController>().costume);
-			Assert.Equal("BackgroundCity(Clone)", V.CanvasBackgroundParent.transform.GetChild(0).name);
-			foreach (GameObject layer in new[] { V.Background0Parent, V.Background1Parent, V.Background2Parent, V.CloudParent, V.ForegroundParent, V.GroundParent })
+			Assert.Equal("BackgroundCity(Clone)", Vars.CanvasBackgroundParent.transform.GetChild(0).name);
+			foreach (GameObject layer in new[] { Vars.Background0Parent, Vars.Background1Parent, Vars.Background2Parent, Vars.CloudParent, Vars.ForegroundParent, Vars.GroundParent })
 				Assert.True(layer.transform.childCount > 0, layer.name);
 			Assert.Contains("[MainMenu] \"ROOFTOP HEROES\" \"TOUCH TO START\"  buttons: Hero, Settings", Player.Look());
 			Assert.Empty(Host.Errors);
@@ -86,12 +80,12 @@ namespace Tests
 			TestGame.AutoRun(9f);
 			TG_CharacterController cc = TestGame.Leader;
 			Assert.Equal(cc.hSpeedMax, cc.hSpeed);
-			Assert.True(S.distanceCurrent > 100f);
-			Assert.Equal((int)S.distanceCurrent + " m", V.inGameMenuBar.distanceValue.text);
-			Assert.Equal("0/5", V.inGameMenuBar.enemyValue.text);
+			Assert.True(Stats.distanceCurrent > 100f);
+			Assert.Equal((int)Stats.distanceCurrent + " m", Vars.inGameMenuBar.distanceValue.text);
+			Assert.Equal("0/5", Vars.inGameMenuBar.enemyValue.text);
 			Assert.Equal(cc.transform.position.x + 8f, Camera.main.transform.position.x, 3);
-			Assert.Equal(2, V.difficulty);
-			Assert.Equal(3.2f, V.groundGapRangeMin, 3);
+			Assert.Equal(2, Vars.difficulty);
+			Assert.Equal(3.2f, Vars.groundGapRangeMin, 3);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -101,9 +95,9 @@ namespace Tests
 			TestGame.Boot(13);
 			while (Host.CurrentScene != "InGame") Host.RunFrame();
 			// Before TG_CreateGrounds.Start reads it: an indoor level every 3 s.
-			V.insideBuildingAppearsEveryMin = V.insideBuildingAppearsEveryMax = 3f;
+			Vars.insideBuildingAppearsEveryMin = Vars.insideBuildingAppearsEveryMax = 3f;
 			Player.Wait(2f);
-			Transform grounds = V.GroundParent.transform, sky = V.Background0Parent.transform;
+			Transform grounds = Vars.GroundParent.transform, sky = Vars.Background0Parent.transform;
 			Transform firstSky = sky.GetChild(0);
 			Player.Tap();
 			HashSet<GameObject> made = new HashSet<GameObject>();
@@ -125,10 +119,10 @@ namespace Tests
 			Assert.True(placed.Count > made.Count);
 			Assert.True(grounds.GetChild(grounds.childCount - 1).GetComponent<TG_Building>().posEnd.x > TestGame.Leader.transform.position.x + 25f);
 			Assert.True(indoor && enemy && obstacle);
-			Assert.NotNull(V.ObjectParent.GetComponentInChildren<TG_CoinsController>());
+			Assert.NotNull(Vars.ObjectParent.GetComponentInChildren<TG_CoinsController>());
 			Assert.NotSame(firstSky, sky.GetChild(0));
 			// Each foreground piece, shown or hidden, starts one width after the one before it.
-			Transform fore = V.ForegroundParent.transform;
+			Transform fore = Vars.ForegroundParent.transform;
 			for (int i = 1; i < fore.childCount; i++)
 				Assert.Equal(fore.GetChild(i - 1).position.x + 8f, fore.GetChild(i).position.x, 3);
 			Assert.Empty(Host.Errors);
@@ -142,12 +136,12 @@ namespace Tests
 			NewHero();
 			Player.Tap();
 			TestGame.AutoRun(6f);
-			GameObject crate = V.GroundParent.GetComponent<TG_ObstacleCreator>().obstaclePrefabs[0];
+			GameObject crate = Vars.GroundParent.GetComponent<TG_ObstacleCreator>().obstaclePrefabs[0];
 			TG_CharacterController last = Heroes[2].GetComponent<TG_CharacterController>(), first = TestGame.Leader;
 			Object.Instantiate(crate, last.transform.position + new Vector3(0.5f, 0, 0), Quaternion.identity);
 			Player.Wait(0.1f);
 			Assert.True(last.invincible && !last.dead && Heroes.Count == 3);
-			Put(crate, 1f);
+			Ahead(crate, 1f);
 			Player.Wait(0.1f);
 			Assert.True(first.dead && Heroes.Count == 2);
 			Assert.True(TestGame.Leader != first && TestGame.Leader.invincible);
@@ -156,7 +150,7 @@ namespace Tests
 			Assert.True(hidden);
 			TG_GameManager.instance.Jump();
 			Player.Wait(0.1f);
-			Bounds wall = Put(TG_ThemeManager.instance.currentTheme.groundPrefabs[0].roof, 6.5f, 4f).GetComponentInChildren<Collider>().bounds;
+			Bounds wall = Ahead(TG_ThemeManager.instance.currentTheme.groundPrefabs[0].roof, 6.5f, 4f).GetComponentInChildren<Collider>().bounds;
 			bool stopped = false;
 			for (int i = 0; i < 30; i++, Host.RunFrame()) stopped |= !TestGame.Leader.isMoving;
 			Assert.True(stopped && TestGame.Leader.transform.position.x < wall.min.x);
@@ -182,10 +176,10 @@ namespace Tests
 			Player.Tap();
 			TestGame.AutoRun(4f);
 			NewHero();
-			Put(V.coinPrefab, 1f);
+			Ahead(Vars.coinPrefab, 1f);
 			Player.Wait(0.1f);
-			Assert.True(S.coinCurrent == 1 && S.coinTotal == 1 && V.inGameMenuBar.coinValue.text == "1");
-			Put(V.powerupPrefab, 1f);
+			Assert.True(Stats.coinCurrent == 1 && Stats.coinTotal == 1 && Vars.inGameMenuBar.coinValue.text == "1");
+			Ahead(Vars.powerupPrefab, 1f);
 			Player.Wait(0.4f);
 			Assert.Contains("(paused)", Player.Look());
 			// A second press while the prompt fades out does not double the speed again.
@@ -193,15 +187,15 @@ namespace Tests
 			TG_CharacterController cc = TestGame.Leader;
 			Assert.True(cc.hSpeed == 28f && cc.animator.GetBool("bike"));
 			TestGame.AutoRun(4f);
-			Assert.InRange(V.inGameMenuBar.sliderFuel.value, 0.55f, 0.65f);
-			int kills = S.enemyKilledCurrent;
-			TG_EnemyController enemy = Put(V.GroundParent.GetComponent<TG_EnemyCreator>().enemyPrefabs[0], 1.2f).GetComponent<TG_EnemyController>();
+			Assert.InRange(Vars.inGameMenuBar.sliderFuel.value, 0.55f, 0.65f);
+			int kills = Stats.enemyKilledCurrent;
+			TG_EnemyController enemy = Ahead(Vars.GroundParent.GetComponent<TG_EnemyCreator>().enemyPrefabs[0], 1.2f).GetComponent<TG_EnemyController>();
 			Player.Wait(0.1f);
-			Assert.True(!enemy.canHit && S.enemyKilledCurrent > kills);
+			Assert.True(!enemy.canHit && Stats.enemyKilledCurrent > kills);
 			for (int i = 0; i < 600 && TG_PlayerManager.instance.powerUpOn; i++) TestGame.AutoRun(Host.FrameTime);
 			Assert.True(cc.hSpeedMax == 14f && !cc.animator.GetBool("bike"));
 			Assert.All(Heroes, h => Assert.True(h.GetComponent<TG_CharacterController>().invincible));
-			Assert.Contains(V.ObjectParent.GetComponentsInChildren<ParticleSystem>(), p => p.name == "ParticleBoom" && p.isPlaying);
+			Assert.Contains(Vars.ObjectParent.GetComponentsInChildren<ParticleSystem>(), p => p.name == "ParticleBoom" && p.isPlaying);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -211,9 +205,9 @@ namespace Tests
 			TestGame.InGame(5);
 			Player.Tap();
 			TestGame.AutoRun(2f);
-			V.GivePlayerPowerUp();
-			S.enemyKilledCountToGetNewHero = 4;
-			Put(V.GroundParent.GetComponent<TG_EnemyCreator>().enemyPrefabs[0], 1.2f);
+			Vars.GivePlayerPowerUp();
+			Stats.enemyKilledCountToGetNewHero = 4;
+			Ahead(Vars.GroundParent.GetComponent<TG_EnemyCreator>().enemyPrefabs[0], 1.2f);
 			Player.Wait(0.4f);
 			Assert.Contains("(paused)", Player.Look());
 			Assert.Contains("A NEW HERO JOINS!", Player.Look());
@@ -233,7 +227,7 @@ namespace Tests
 			NewHero();
 			NewHero();
 			Player.Wait(0.1f);
-			Assert.Equal("HEROES MAXED", V.inGameMenuBar.enemyValue.text);
+			Assert.Equal("HEROES MAXED", Vars.inGameMenuBar.enemyValue.text);
 			Assert.Empty(Host.Errors);
 		}
 
@@ -244,7 +238,7 @@ namespace Tests
 			// Progress from earlier runs: one jump short of "Jump 10 times".
 			TG_Challenge jumps = TG_ChallengeManager.instance.currentChallenges[2];
 			jumps.currentCounter = 9;
-			TG_ChallengesScreen screen = V.challengesScreen;
+			TG_ChallengesScreen screen = Vars.challengesScreen;
 			HashSet<string> counted = new HashSet<string>();
 			bool check = false, bonus = false;
 			for (int i = 0; i < 900 && !Player.Visible(screen.nextButton.gameObject); i++, Host.RunFrame())
@@ -254,11 +248,11 @@ namespace Tests
 				check |= screen.challengeScriptsCurrent[2].checkedBox.activeInHierarchy;
 				bonus |= Player.Look().Contains("\"+" + jumps.bonusCoin + "\"");
 			}
-			int d = (int)S.distanceCurrent;
+			int d = (int)Stats.distanceCurrent;
 			Assert.True(counted.Count > 3 && check && bonus && jumps.completed);
 			Assert.Contains($"\"Run 100 m\" \"{d}/100\"", Player.Look());
 			Assert.Contains("\"Punch 5 enemies\" \"0/5\"", Player.Look());
-			Assert.Equal(S.coinCurrent + jumps.bonusCoin, S.coinTotal);
+			Assert.Equal(Stats.coinCurrent + jumps.bonusCoin, Stats.coinTotal);
 			Assert.Equal(d, UM_GameServices.LastScores["best_distance"]);
 			Assert.True(Player.Click("Next"));
 			Assert.Contains("[Result]", Player.Look());
@@ -270,18 +264,18 @@ namespace Tests
 		public void Result_CountsUpBestAndDestinationThenPrincess()
 		{
 			PlayUntilDeath();
-			for (int i = 0; i < 900 && !Player.Visible(V.challengesScreen.nextButton.gameObject); i++) Host.RunFrame();
-			S.distanceLast = 90;
+			for (int i = 0; i < 900 && !Player.Visible(Vars.challengesScreen.nextButton.gameObject); i++) Host.RunFrame();
+			Stats.distanceLast = 90;
 			Assert.True(Player.Click("Next"));
-			TG_ResultScreen r = V.resultScreen;
+			TG_ResultScreen r = Vars.resultScreen;
 			Assert.Equal(1, UM_AdManager.ShowRequests + (StartApp.StartAppWrapper.AdShowing ? 1 : 0));
 			Assert.Contains(r.titleText.text, r.arrayTitle);
 			HashSet<string> counted = new HashSet<string>();
-			for (int i = 0; i < 300 && !V.princessScreen.gameObject.activeSelf; i++, Host.RunFrame()) counted.Add(r.distanceText.text);
-			int d = (int)S.distanceCurrent;
+			for (int i = 0; i < 300 && !Vars.princessScreen.gameObject.activeSelf; i++, Host.RunFrame()) counted.Add(r.distanceText.text);
+			int d = (int)Stats.distanceCurrent;
 			Assert.True(counted.Count > 3 && r.newBest.enabled);
 			Assert.Equal(d + " m", r.bestDistanceText.text);
-			Assert.Equal("" + S.coinCurrent, r.coinsEarned.text);
+			Assert.Equal("" + Stats.coinCurrent, r.coinsEarned.text);
 			Assert.Equal("0/150", r.destinationValue.text);
 			Player.Wait(2.5f);
 			string look = Player.Look();
